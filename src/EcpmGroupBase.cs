@@ -152,7 +152,7 @@ public class EcpmGroupBase
     public bool isFirstForDay()
     {
         // Unlike checkDiffDate, this uses a per-type key, so each type reports its own first
-        // request of the day, yet it still resets the counters of all types.
+        // request of the day and resets only its own counter.
         string key = DIFF_DAY_KEY + "_" + getAdType();
         long oldDay = Convert.ToInt64(SharedPreUtils.GetInstance().getstring(key));
         if (oldDay == 0)
@@ -164,7 +164,7 @@ public class EcpmGroupBase
         {
             if (Constant.IsDiffDate(Constant.GetTimeStamp(true), oldDay))
             {
-                resetRequestNum();
+                SharedPreUtils.GetInstance().putInt(REQUEST_NUM_KEY_PREFIX + "_" + getAdType(), 0);
                 SharedPreUtils.GetInstance().putstring(key, Constant.GetTimeStamp(true).ToString());
                 return true;
             }

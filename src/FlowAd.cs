@@ -146,7 +146,7 @@ using UnityEngine.UI;
             nativeRenderLocalExtra.Add("Position", "Bottom");
 
             Debug.Log("Developer renderAdToScene--->");
-            ATNativeAd.Instance.renderAdToScene(AdUtils.GetAdSlotId(EnumClass.AdType.flow), anyThinkNativeAdView);
+            ATNativeAd.Instance.renderAdToScene(AdUtils.GetAdSlotId(EnumClass.AdType.flow), anyThinkNativeAdView, nativeRenderLocalExtra);
         }else
         {
             // If no ad is ready, nothing is shown; it only starts a load, so the caller must call

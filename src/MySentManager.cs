@@ -169,7 +169,8 @@ public class MySentManager : MonoBehaviour
         if (AdController.GetInstance().rewardAd.AdvPlaIsRead())
         {
             //下一个视频的ecpm
-            return AdController.GetInstance().rewardAd.checkAdStatus().adsource_price;
+            // Without "adInfo" in the status the price is unknown and counts as not ready.
+            return AdController.GetInstance().rewardAd.checkAdStatus()?.adsource_price ?? 10L;
         }
         else
         {
@@ -269,11 +270,11 @@ public class MySentManager : MonoBehaviour
                 // "pos" falls back to "pos_unknown" when the caller's data has none. data must not
                 // be null.
                 obj1.AddField("pos", (data.HasField("pos") ? data["pos"].str : "pos_unknown"));
-                // This condition report has no success callback. Its failure invokes cbFail even
-                // though the video was watched.
+                // This condition report has no success callback. Its failure is only logged, as
+                // the video was watched.
                 PostRequest("condition/update", obj1, null, jo =>
                 {
-                    cbFail?.Invoke("视频未看");
+                    Debug.Log("condition/update fail: " + jo);
                 });
                 
                 //添加额外数据
@@ -836,6 +837,8 @@ public class MySentManager : MonoBehaviour
                 OnMessageReceive(obj.ToString());
             }
         }
+        // The request and its handlers are released once the reply is handed on.
+        unityWeb.Dispose();
     }
 
     /// <summary>
@@ -902,6 +905,7 @@ public class MySentManager : MonoBehaviour
                 Debug.Log("LoadImage fail，URL: " + url + ", error: " + unityWeb.error);
             }
         }
+        unityWeb.Dispose();
     }
 
     public void InstallApk(AndroidJavaObject obj, string path)

@@ -66,8 +66,9 @@ public class ObjectPool : MonoBehaviour
         {
             GameObject goo = pool[go.name].Dequeue();
             goo.SetActive(true);
-            // Only reused objects honour space. New instances are always placed in world space
-            // with the given parent, while reused ones keep their old parent.
+            // Only reused objects honour space. New instances are always placed in world space;
+            // both go under the given parent.
+            goo.transform.parent = parent;
             if (space == Space.World)
             {
                 goo.transform.position = position;

@@ -97,9 +97,9 @@ public class RewardAd: AdLoaderBase, IPlatfromFeed
 
             }
             ADManager.GetInstance().ChangeUUID();
-            // checkAdStatus() is called again without a null check; it returns null when the
-            // status lacks "adInfo".
-            ADManager.GetInstance().SetSoltId(checkAdStatus().network_placement_id);
+            // checkAdStatus() returns null when the status lacks "adInfo"; the slot id is then
+            // unknown.
+            ADManager.GetInstance().SetSoltId(checkAdStatus()?.network_placement_id);
             ATRewardedVideo.Instance.showAd(AdUtils.GetAdSlotId(EnumClass.AdType.reward));
 
         }

@@ -32,9 +32,10 @@ namespace AnyThinkAds.Api
             return ready;
         }
 
-        public void renderAdToScene(string placementId, ATNativeAdView view)
+        // renderExtra: render options such as "AdaptiveHeight" and "Position", logged with the render.
+        public void renderAdToScene(string placementId, ATNativeAdView view, Dictionary<string, string> renderExtra)
         {
-            UnityEngine.Debug.Log("ATNativeAd.renderAdToScene " + placementId);
+            UnityEngine.Debug.Log("ATNativeAd.renderAdToScene " + placementId + " " + string.Join(",", renderExtra));
             ATCallbackInfo info = ads.take(placementId);
             if (info == null)
             {

@@ -8,7 +8,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine.Networking
 {
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         private static readonly HttpClient client = new HttpClient();
 
@@ -39,6 +39,13 @@ namespace UnityEngine.Networking
         public void SetRequestHeader(string name, string value)
         {
             headers[name] = value;
+        }
+
+        // Lets go of the handlers and the data they hold, as Unity's Dispose releases them.
+        public void Dispose()
+        {
+            uploadHandler = null;
+            downloadHandler = null;
         }
 
         public UnityWebRequestAsyncOperation SendWebRequest()
