@@ -15,7 +15,6 @@ public class EcpmGroupBase
 
     EcpmGroupBean data;
 
-    [HideInInspector]
     protected virtual string getAdType()
     {
         // The base returns an empty type, so without an override getData matches no branch and

@@ -81,7 +81,7 @@ namespace UnityEngine
         }
     }
 
-    [AttributeUsage(AttributeTargets.All)]
+    [AttributeUsage(AttributeTargets.Field)]
     public sealed class HideInInspector : Attribute
     {
     }
