@@ -71,7 +71,6 @@ public class ClockInManager
     public bool IsSectionBefore()
     {
         int curHour = DateTime.Now.Hour;
-        int curMinute = DateTime.Now.Minute;
         if (curHour < smallLimitHour)
         {
             return true;

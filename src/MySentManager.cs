@@ -541,9 +541,8 @@ public class MySentManager : MonoBehaviour
     /// <returns></returns>
     public GameData.PlayerInfo GetUserInfo()
     {
-        // playerObj is not used. The live playerInfo reference is returned, so changes made by the
-        // caller affect game data.
-        JSONObject playerObj = new JSONObject();
+        // The live playerInfo reference is returned, so changes made by the caller affect game
+        // data.
         return GameMain.GetInstance().GetGameData().playerInfo;
     }
 

@@ -25,7 +25,6 @@ public class RewardAd: AdLoaderBase, IPlatfromFeed
             // surrounding quotes and backslashes turns it back into an object ATCallbackInfo can
             // parse.
             string str = jsonObj["adInfo"].ToString().Replace("\"{", "{").Replace("}\"", "}").Replace("\\", "");
-            JSONObject jsonObject = new JSONObject(str);
              callbackInfo = new ATCallbackInfo(str);
            
         }
