@@ -101,7 +101,7 @@ public class ClockInManager
     /// <returns></returns>
     public string GetCurDayTime(int curHour,int curMinute)
     {
-        int hour = 5;
+        int hour = smallLimitHour;
         int minute = 0;
 
        
