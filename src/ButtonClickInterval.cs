@@ -12,7 +12,7 @@ public class ButtonClickInterval : MonoBehaviour
 
     Button btn;
     bool isClick;
-    float intervalTiem;
+    float intervalTime;
     private void OnEnable()
     {
         // GetBtn() is used here because btn may not be cached yet on the first enable.
@@ -24,7 +24,7 @@ public class ButtonClickInterval : MonoBehaviour
 
         GetBtn().onClick.RemoveListener(OnClickBtn);
         // Resets the lock on disable so a button hidden mid-interval comes back clickable.
-        intervalTiem = 0;
+        intervalTime = 0;
         isClick = false;
         btn.interactable = true;
     }
@@ -40,12 +40,12 @@ public class ButtonClickInterval : MonoBehaviour
                 GameMain.GetInstance().notiveIsPlay = true;
                 EventBus.GetInstance().Emit("--notice-is-play--", false);
             }
-            intervalTiem += Time.deltaTime;
+            intervalTime += Time.deltaTime;
             // Strictly greater than, so with intervalV = 1 the button unlocks on the first frame
             // after one second has passed.
-            if (intervalTiem > intervalV)
+            if (intervalTime > intervalV)
             {
-                intervalTiem = 0;
+                intervalTime = 0;
                 isClick = false;
                 btn.interactable = true;
             }
@@ -67,7 +67,7 @@ public class ButtonClickInterval : MonoBehaviour
        AudioCtrl.GetInstance().PlayClickAudio();
         btn.interactable = false;
         isClick = true;
-        intervalTiem = 0;
+        intervalTime = 0;
 
     }
 

@@ -133,22 +133,22 @@ public class ClockInManager
         int maxDay = DateTime.Now.Day;
         // The upper bound is exclusive, so today is never picked. If day equals today, Range
         // returns day.
-        int getRandomDay = UnityEngine.Random.Range(day, maxDay);
-        return string.Format("{0}/{1}", month < 10 ? "0" + month : month.ToString(), getRandomDay < 10 ? "0" + getRandomDay : getRandomDay.ToString());
+        int randomDay = UnityEngine.Random.Range(day, maxDay);
+        return string.Format("{0}/{1}", month < 10 ? "0" + month : month.ToString(), randomDay < 10 ? "0" + randomDay : randomDay.ToString());
     }
 
     public bool IsLastDay()
     {
         // The date looks like "start~end" with "MM/DD" parts; index 1 is the end date, so this
         // compares the last day with today.
-        string[] dataTimeArr = clockInData.date.Split('~');
-        //开始时间
-        int sMonth = int.Parse(dataTimeArr[1].Split('/')[0]);
-        int sDay = int.Parse(dataTimeArr[1].Split('/')[1]);
+        string[] dateTimeArr = clockInData.date.Split('~');
+        //结束时间
+        int endMonth = int.Parse(dateTimeArr[1].Split('/')[0]);
+        int endDay = int.Parse(dateTimeArr[1].Split('/')[1]);
 
-        if (sMonth == DateTime.Now.Month)
+        if (endMonth == DateTime.Now.Month)
         {
-            if (sDay==DateTime.Now.Day)
+            if (endDay==DateTime.Now.Day)
             {
                 return true;
             }

@@ -371,11 +371,11 @@ public class EcpmGroupBase
     // 查找断层真实的 档位，比如returnECPM为150，档位为[500,400,300,200]中的200
     public int getRealEcpmIndexForLevel(int level, double real_ecpm)
     {
-        Level levelDate = getLevelData(level);
-        int lastIndex = levelDate.level.Count - 1;
-        for (int i = 0; i < levelDate.level.Count; i++)
+        Level levelData = getLevelData(level);
+        int lastIndex = levelData.level.Count - 1;
+        for (int i = 0; i < levelData.level.Count; i++)
         {
-            int ecpm = levelDate.level[i];
+            int ecpm = levelData.level[i];
             if (ecpm == real_ecpm)
             {
                 lastIndex = i;

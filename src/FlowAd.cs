@@ -55,13 +55,13 @@ using UnityEngine.UI;
         MySentManager.GetInstance().reportAppLog("report_flowad_load");
     }
 
-    public void ShowFlowAd(int posVirtical = 0)
+    public void ShowFlowAd(int posVertical = 0)
     {
         if (AdvPlaIsRead())
         {
-            Debug.Log("信息流的 位置  是  :" + posVirtical);
+            Debug.Log("信息流的 位置  是  :" + posVertical);
             Debug.Log("Developer show native....");
-            ATNativeConfig natiConfig1 = new ATNativeConfig();
+            ATNativeConfig nativeConfig = new ATNativeConfig();
             string nativePropertyTextColor = "#ffffff";
             string nativePropertyDescTextColor = "#000000";
             int width = Screen.width;
@@ -71,12 +71,12 @@ using UnityEngine.UI;
             int fs = 20;
             int x = width - adWidth;
             int y = 0;
-            // A nonzero posVirtical lifts the ad by that many pixels, minus 20, from the bottom
+            // A nonzero posVertical lifts the ad by that many pixels, minus 20, from the bottom
             // edge.
-            if (posVirtical != 0)
+            if (posVertical != 0)
             {
                 adHeight = (int)(Screen.height * 0.38f);
-                y = height - adHeight - posVirtical+20;
+                y = height - adHeight - posVertical+20;
             }
             else
             {
@@ -86,60 +86,60 @@ using UnityEngine.UI;
                 y = height - adHeight;
             }
 
-            natiConfig1.parentProperty = new ATNativeItemProperty(x, y, adWidth, adHeight, nativePropertyTextColor, nativePropertyDescTextColor, fs);
+            nativeConfig.parentProperty = new ATNativeItemProperty(x, y, adWidth, adHeight, nativePropertyTextColor, nativePropertyDescTextColor, fs);
              //广告logo
             x = 0;
             y = 0;
-            int width2 = Screen.width / 10;
-            int height2 = adHeight / 10;
+            int logoWidth = Screen.width / 10;
+            int logoHeight = adHeight / 10;
             fs = 20;
-            natiConfig1.adLogoProperty = new ATNativeItemProperty(x, y, width2, height2, nativePropertyTextColor, nativePropertyDescTextColor, fs);
+            nativeConfig.adLogoProperty = new ATNativeItemProperty(x, y, logoWidth, logoHeight, nativePropertyTextColor, nativePropertyDescTextColor, fs);
              //cta
             x = 0;
             // The CTA sits at 3/4 of the ad height (adHeight / 1.333) and fills the last quarter.
             y = (int)(adHeight / 1.3333334f);
-            int width3 = adWidth;
-            int height3 = (int)(adHeight / 4f);
+            int ctaWidth = adWidth;
+            int ctaHeight = (int)(adHeight / 4f);
             fs = 20;
-            natiConfig1.ctaButtonProperty = new ATNativeItemProperty(x, y, width3, height3, "#ff21bcab", "#ffffff", fs);
+            nativeConfig.ctaButtonProperty = new ATNativeItemProperty(x, y, ctaWidth, ctaHeight, "#ff21bcab", "#ffffff", fs);
             //desc
             x = (int)(adWidth / 5f);
             y = (int)(adHeight / 2f);
             // 1/1.2857 is 7/9 of the width, placed right of the 1/5 wide icon column.
-            int width4 = (int)(adWidth / 1.2857143f);
-            int height4 = (int)(adHeight / 4.285714f);
+            int descWidth = (int)(adWidth / 1.2857143f);
+            int descHeight = (int)(adHeight / 4.285714f);
             fs = 15;
-            natiConfig1.descProperty = new ATNativeItemProperty(x, y, width4, height4, nativePropertyTextColor, "#777777", fs);
+            nativeConfig.descProperty = new ATNativeItemProperty(x, y, descWidth, descHeight, nativePropertyTextColor, "#777777", fs);
             //main image
             x = (int)(adWidth / 5f);
             y = 0;
-            int width5 = (int)(adWidth / 1.2857143f);
-            int height5 = (int)(adHeight / 2.0689654f);
+            int imageWidth = (int)(adWidth / 1.2857143f);
+            int imageHeight = (int)(adHeight / 2.0689654f);
             fs = 20;
-            natiConfig1.mainImageProperty = new ATNativeItemProperty(x, y, width5, height5, nativePropertyTextColor, nativePropertyDescTextColor, fs);
+            nativeConfig.mainImageProperty = new ATNativeItemProperty(x, y, imageWidth, imageHeight, nativePropertyTextColor, nativePropertyDescTextColor, fs);
             //小图标  app icon
             x = 0;
             y = (int)(adHeight / 6f);
-            int width6 = (int)(adWidth / 5f);
-            int height6 = (int)(adHeight / 4f);
+            int iconWidth = (int)(adWidth / 5f);
+            int iconHeight = (int)(adHeight / 4f);
             fs = 20;
-            natiConfig1.appIconProperty = new ATNativeItemProperty(x, y, width6, height6, nativePropertyTextColor, nativePropertyDescTextColor, fs);
+            nativeConfig.appIconProperty = new ATNativeItemProperty(x, y, iconWidth, iconHeight, nativePropertyTextColor, nativePropertyDescTextColor, fs);
             //标题
             x = 0;
             y = (int)(adHeight / 3f);
-            int width7 = (int)(adWidth / 5f);
-            int height7 = (int)(adHeight / 4f);
+            int titleWidth = (int)(adWidth / 5f);
+            int titleHeight = (int)(adHeight / 4f);
             fs = 17;
-            natiConfig1.titleProperty = new ATNativeItemProperty(x, y, width7, height7, nativePropertyTextColor, nativePropertyDescTextColor, fs);
+            nativeConfig.titleProperty = new ATNativeItemProperty(x, y, titleWidth, titleHeight, nativePropertyTextColor, nativePropertyDescTextColor, fs);
              //dislike
             x = Screen.width - 75;
             y = 0;
-            int width8 = 75;
-            int height8 = 75;
+            int dislikeWidth = 75;
+            int dislikeHeight = 75;
             // A transparent dislike button, 75 px square, sits at the top-right corner.
-            natiConfig1.dislikeButtonProperty = new ATNativeItemProperty(x, y, width8, height8, "#00000000", nativePropertyDescTextColor, fs, true);
+            nativeConfig.dislikeButtonProperty = new ATNativeItemProperty(x, y, dislikeWidth, dislikeHeight, "#00000000", nativePropertyDescTextColor, fs, true);
 
-            anyThinkNativeAdView = new ATNativeAdView(natiConfig1);
+            anyThinkNativeAdView = new ATNativeAdView(nativeConfig);
 
             Dictionary<string, string> nativeRenderLocalExtra = new Dictionary<string, string>();
             nativeRenderLocalExtra.Add("AdaptiveHeight", "1");
@@ -177,12 +177,12 @@ internal class ATNativeCallbackListener : ATNativeAdListener
     {
         Debug.Log("Topon--------信息流展示成功------:" + placementId);
         MySentManager.GetInstance().reportAppLog("report_flowad_show");
-        JSONObject jSONObject = new JSONObject();
+        JSONObject jsonObject = new JSONObject();
 
-        jSONObject.AddField("adType", EnumClass.AdType.flow.ToString());
+        jsonObject.AddField("adType", EnumClass.AdType.flow.ToString());
         // Impression, not close, emits "--ad-close--" for the flow type, so listeners see it when
         // the feed appears.
-        EventBus.GetInstance().Emit("--ad-close--", jSONObject);
+        EventBus.GetInstance().Emit("--ad-close--", jsonObject);
 
     }
 

@@ -64,12 +64,12 @@ internal class FullVideoCallBack : ATInterstitialAdListener
     public void onInterstitialAdClose(string placementId, ATCallbackInfo callbackInfo)
     {
         Debug.Log("Developer callback onFullVideoAdClose :" + placementId);
-        JSONObject jSONObject = new JSONObject();
+        JSONObject jsonObject = new JSONObject();
 
-        jSONObject.AddField("adType", EnumClass.AdType.fullvideo.ToString());
+        jsonObject.AddField("adType", EnumClass.AdType.fullvideo.ToString());
         // is_complete is always true on close, whether or not the video finished.
-        jSONObject.AddField("is_complete", true);
-        EventBus.GetInstance().Emit("--ad-close--", jSONObject);
+        jsonObject.AddField("is_complete", true);
+        EventBus.GetInstance().Emit("--ad-close--", jsonObject);
     }
 
     public void onInterstitialAdEndPlayingVideo(string placementId, ATCallbackInfo callbackInfo)

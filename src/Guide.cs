@@ -38,7 +38,7 @@ public class Guide : MonoBehaviour
 
         // The first target's highlight size is a quarter of its bottom-left to top-right diagonal
         // in canvas units. For example, a diagonal of 200 gives 50.
-        diameter = (Vector2.Distance(WordToCanvasPos(canvas, corners[0]), WordToCanvasPos(canvas, corners[2])) / 4f);
+        diameter = (Vector2.Distance(WorldToCanvasPos(canvas, corners[0]), WorldToCanvasPos(canvas, corners[2])) / 4f);
         // The midpoint of the left and right edges. Corners run bottom-left, top-left, top-right,
         // bottom-right.
         float x = corners[0].x + (corners[3].x - corners[0].x) / 2;
@@ -57,7 +57,7 @@ public class Guide : MonoBehaviour
         material.SetVector("_Center", pos);
         (canvas.transform as RectTransform).GetWorldCorners(corners);
         for (int i = 0; i < corners.Length; i++)
-            current = Mathf.Max(Vector3.Distance(WordToCanvasPos(canvas, corners[i]), pos), current);
+            current = Mathf.Max(Vector3.Distance(WorldToCanvasPos(canvas, corners[i]), pos), current);
         material.SetFloat("_Silder", diameter);
 
         //计算第二个目标控件的圆心坐标
@@ -67,7 +67,7 @@ public class Guide : MonoBehaviour
             target2.rectTransform.GetWorldCorners(corners);
             // Unlike the first target, this divides the diagonal by 2. A diagonal of 200 gives
             // 100.
-            diameter = (Vector2.Distance(WordToCanvasPos(canvas, corners[0]), WordToCanvasPos(canvas, corners[2])) / 2);
+            diameter = (Vector2.Distance(WorldToCanvasPos(canvas, corners[0]), WorldToCanvasPos(canvas, corners[2])) / 2);
             x = corners[0].x + (corners[3].x - corners[0].x) / 2;
             y = corners[0].y + (corners[1].y - corners[0].y) / 2;
             pos = new Vector3(x, y, 0); //目标世界坐标
@@ -78,7 +78,7 @@ public class Guide : MonoBehaviour
             material.SetVector("_Center2", pos);
             (canvas.transform as RectTransform).GetWorldCorners(corners);
             for (int i = 0; i < corners.Length; i++)
-                current = Mathf.Max(Vector3.Distance(WordToCanvasPos(canvas, corners[i]), pos), current);
+                current = Mathf.Max(Vector3.Distance(WorldToCanvasPos(canvas, corners[i]), pos), current);
             material.SetFloat("_Silder2", diameter);
         }
         // _Index is set last, after both centres and sizes are in place.
@@ -94,7 +94,7 @@ public class Guide : MonoBehaviour
     }
 
     //将世界坐标（三维）转化为画布坐标（二维）
-    private Vector2 WordToCanvasPos(Canvas canvas, Vector3 world)
+    private Vector2 WorldToCanvasPos(Canvas canvas, Vector3 world)
     {
         Vector2 localPos = Vector2.zero;
         RectTransformUtility.ScreenPointToLocalPointInRectangle(canvas.transform as RectTransform, world, canvas.GetComponent<Camera>(), out localPos);

@@ -84,12 +84,12 @@ internal class InterstitalCallback : ATInterstitialAdListener
     public void onInterstitialAdClose(string placementId, ATCallbackInfo callbackInfo)
     {
         Debug.Log("Developer callback onInterstitialAdClose :" + placementId);
-        JSONObject jSONObject = new JSONObject();
+        JSONObject jsonObject = new JSONObject();
 
-        jSONObject.AddField("adType", EnumClass.AdType.instl.ToString());
+        jsonObject.AddField("adType", EnumClass.AdType.instl.ToString());
         // The close event always reports is_complete true for interstitials.
-        jSONObject.AddField("is_complete", true);
-        EventBus.GetInstance().Emit("--ad-close--", jSONObject);
+        jsonObject.AddField("is_complete", true);
+        EventBus.GetInstance().Emit("--ad-close--", jsonObject);
     }
 
     public void onInterstitialAdEndPlayingVideo(string placementId, ATCallbackInfo callbackInfo)
