@@ -32,7 +32,7 @@ public class ADManager
         Trans_uuid2 = Trans_uuid;
     }
 
-    public void SetSoltId(string id)
+    public void SetSlotId(string id)
     {
         Slot_id = id;
     }

@@ -91,7 +91,7 @@ public class AdController
 
     private void ShowAd(EnumClass.AdType adType, IPlatfromFeed ad, Action show, Action<JSONObject> onClose, Action onNotReady)
     {
-        bool isReady = ad.AdvPlaIsRead();
+        bool isReady = ad.AdvPlaIsReady();
         if (isReady)
         {
             // Set before the show, since the SDK may close the ad inside it.

@@ -47,7 +47,7 @@ public class Constant
     /// <summary>
     /// A handler key never handed out before.
     /// </summary>
-    public static string GetEventKay()
+    public static string GetEventKey()
     {
         eventKeyNum++;
         return "handler_" + eventKeyNum;

@@ -12,7 +12,7 @@ using UnityEngine.UI;
 
     //这是SDK进行渲染的ViewGroup
     private ATNativeAdView anyThinkNativeAdView;
-    public bool AdvPlaIsRead()
+    public bool AdvPlaIsReady()
     {
         // The view is created only in ShowFlowAd; cleaning before any show passes a null view.
         return ATNativeAd.Instance.hasAdReady(AdUtils.GetAdSlotId(EnumClass.AdType.flow));
@@ -31,7 +31,7 @@ using UnityEngine.UI;
 
     public void LoadFlowAd()
     {
-        if (AdvPlaIsRead())
+        if (AdvPlaIsReady())
         {
             return;
         }
@@ -57,7 +57,7 @@ using UnityEngine.UI;
 
     public void ShowFlowAd(int posVertical = 0)
     {
-        if (AdvPlaIsRead())
+        if (AdvPlaIsReady())
         {
             Debug.Log("信息流的 位置  是  :" + posVertical);
             Debug.Log("Developer show native....");

@@ -9,7 +9,7 @@ public class FullScreenAd : IPlatfromFeed
     /// </summary>
     private FullVideoCallBack callback;
 
-    public bool AdvPlaIsRead()
+    public bool AdvPlaIsReady()
     {
         return ATFullVideoAd.Instance.hasInterstitialAdReady(AdUtils.GetAdSlotId(EnumClass.AdType.fullvideo));
     }
@@ -21,7 +21,7 @@ public class FullScreenAd : IPlatfromFeed
 
     public void LoadFullScreenAd()
     {
-        if (AdvPlaIsRead())
+        if (AdvPlaIsReady())
         {
             return;
         }
@@ -41,7 +41,7 @@ public class FullScreenAd : IPlatfromFeed
 
     public void ShowFullScreenAd()
     {
-        if (AdvPlaIsRead())
+        if (AdvPlaIsReady())
         {
             Debug.Log("显示插屏,预加载插屏");
             ATFullVideoAd.Instance.showFullVideoAd(AdUtils.GetAdSlotId(EnumClass.AdType.fullvideo));

@@ -3,7 +3,7 @@
 /// </summary>
 public interface IPlatfromFeed
 {
-    bool AdvPlaIsRead();
+    bool AdvPlaIsReady();
 
     EnumClass.AdvPlatfrom GetAdvPlatfrom();
 }

@@ -7,8 +7,8 @@ using UnityEngine;
 /// </summary>
 public class InterAd : AdLoaderBase,IPlatfromFeed
 {
-    private InterstitalCallback callback;
-    public bool AdvPlaIsRead()
+    private InterstitialCallback callback;
+    public bool AdvPlaIsReady()
     {
         return ATInterstitialAd.Instance.hasInterstitialAdReady(AdUtils.GetAdSlotId(EnumClass.AdType.instl));
     }
@@ -25,7 +25,7 @@ public class InterAd : AdLoaderBase,IPlatfromFeed
 
     public void LoadInterAd()
     {
-        if (AdvPlaIsRead())
+        if (AdvPlaIsReady())
         {
             return;
         }
@@ -33,7 +33,7 @@ public class InterAd : AdLoaderBase,IPlatfromFeed
         // one.
         if (callback == null)
         {
-            callback = new InterstitalCallback();
+            callback = new InterstitialCallback();
             ATInterstitialAd.Instance.setListener(callback);
         }
         Dictionary<string, object> localExtra = new Dictionary<string, object>();
@@ -49,7 +49,7 @@ public class InterAd : AdLoaderBase,IPlatfromFeed
        
         // Show happens only when the SDK reports ready; otherwise a load starts and this call
         // shows nothing.
-        if (AdvPlaIsRead())
+        if (AdvPlaIsReady())
         {
             Debug.Log("显示插屏");
             ATInterstitialAd.Instance.showInterstitialAd(AdUtils.GetAdSlotId(EnumClass.AdType.instl));
@@ -62,7 +62,7 @@ public class InterAd : AdLoaderBase,IPlatfromFeed
     }
 }
 
-internal class InterstitalCallback : ATInterstitialAdListener
+internal class InterstitialCallback : ATInterstitialAdListener
 {
     public void onInterstitialAdClick(string placementId, ATCallbackInfo callbackInfo)
     {

@@ -114,9 +114,9 @@ public class MySentManager : MonoBehaviour
     public string AddMessageHandler(Action<JSONObject> cbSuccess = null, Action<string> cbFail = null,
         bool autoRemove = true)
     {
-        string handlerKey = Constant.GetEventKay(); //监听者名字 
+        string handlerKey = Constant.GetEventKey(); //监听者名字 
         Handler handler = new Handler(cbSuccess, cbFail, autoRemove);
-        // Dictionary.Add throws if GetEventKay ever returns a key that is still registered.
+        // Dictionary.Add throws if GetEventKey ever returns a key that is still registered.
         _eventDictionary.Add(handlerKey, handler);
         return handlerKey;
     }
@@ -166,7 +166,7 @@ public class MySentManager : MonoBehaviour
     public double GetNextVideoEcpm()
     {
         //视频是否准备好
-        if (AdController.GetInstance().rewardAd.AdvPlaIsRead())
+        if (AdController.GetInstance().rewardAd.AdvPlaIsReady())
         {
             //下一个视频的ecpm
             // Without "adInfo" in the status the price is unknown and counts as not ready.
@@ -433,22 +433,22 @@ public class MySentManager : MonoBehaviour
 
         if (adType.Equals(EnumClass.AdType.instl.ToString()))
         {
-            return AdController.GetInstance().interAd.AdvPlaIsRead();
+            return AdController.GetInstance().interAd.AdvPlaIsReady();
         }
 
         if (adType.Equals(EnumClass.AdType.flow.ToString()))
         {
-            return AdController.GetInstance().flowAd.AdvPlaIsRead();
+            return AdController.GetInstance().flowAd.AdvPlaIsReady();
         }
 
         if (adType.Equals(EnumClass.AdType.reward.ToString()))
         {
-            return AdController.GetInstance().rewardAd.AdvPlaIsRead();
+            return AdController.GetInstance().rewardAd.AdvPlaIsReady();
         }
 
         if (adType.Equals(EnumClass.AdType.fullvideo.ToString()))
         {
-            return AdController.GetInstance().fullScreenAd.AdvPlaIsRead();
+            return AdController.GetInstance().fullScreenAd.AdvPlaIsReady();
         }
 
         // Unknown ad type names report not ready.

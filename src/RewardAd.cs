@@ -30,7 +30,7 @@ public class RewardAd: AdLoaderBase, IPlatfromFeed
         }
         return callbackInfo;
     }
-    public bool AdvPlaIsRead()
+    public bool AdvPlaIsReady()
     {
 
         return ATRewardedVideo.Instance.hasAdReady(AdUtils.GetAdSlotId(EnumClass.AdType.reward));
@@ -81,7 +81,7 @@ public class RewardAd: AdLoaderBase, IPlatfromFeed
     public void showRewardAd()
     {
 
-        if (this.AdvPlaIsRead())
+        if (this.AdvPlaIsReady())
         {
             Debug.Log("Developer show video....");
             // The ecpm toast only appears when Constant.IsEncrypte() is false.
@@ -98,7 +98,7 @@ public class RewardAd: AdLoaderBase, IPlatfromFeed
             ADManager.GetInstance().ChangeUUID();
             // checkAdStatus() returns null when the status lacks "adInfo"; the slot id is then
             // unknown.
-            ADManager.GetInstance().SetSoltId(checkAdStatus()?.network_placement_id);
+            ADManager.GetInstance().SetSlotId(checkAdStatus()?.network_placement_id);
             ATRewardedVideo.Instance.showAd(AdUtils.GetAdSlotId(EnumClass.AdType.reward));
 
         }

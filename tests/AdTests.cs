@@ -18,7 +18,7 @@ public class AdTests : SceneTest
         Assert.Equal(300, (int)float.Parse(closed["ecpm"].ToString()));
         Assert.Equal(transId, ADManager.GetInstance().Trans_uuid2);
         Assert.NotEqual(transId, ADManager.GetInstance().Trans_uuid);
-        Assert.True(AdController.GetInstance().rewardAd.AdvPlaIsRead());
+        Assert.True(AdController.GetInstance().rewardAd.AdvPlaIsReady());
     }
 
     [Fact]
@@ -32,7 +32,7 @@ public class AdTests : SceneTest
         Assert.True(closed["is_complete"].b);
         Assert.Equal("instl", closed["adType"].str);
         Assert.Contains("report_interstitial_show_new_user", log.ToString());
-        Assert.True(AdController.GetInstance().interAd.AdvPlaIsRead());
+        Assert.True(AdController.GetInstance().interAd.AdvPlaIsReady());
     }
 
     [Fact]
@@ -46,12 +46,12 @@ public class AdTests : SceneTest
         ATSDKAPI.initSDK("", "", new SDKResult());
         AdController.GetInstance().ShowFullScreenAd(data => first = data);
         Assert.True(first["is_complete"].b);
-        Assert.False(fullScreenAd.AdvPlaIsRead());
+        Assert.False(fullScreenAd.AdvPlaIsReady());
 
         ATSDKAPI.initSDK(UnionAdConfigs.appId, UnionAdConfigs.appKey, new SDKResult());
         AdController.GetInstance().ShowFullScreenAd(data => second = data);
         Assert.False(second["is_complete"].b);
-        Assert.True(fullScreenAd.AdvPlaIsRead());
+        Assert.True(fullScreenAd.AdvPlaIsReady());
     }
 
     [Fact]
@@ -67,7 +67,7 @@ public class AdTests : SceneTest
 
         Assert.NotNull(failure);
         Assert.Contains("Toast: 加载视频中", log.ToString());
-        Assert.True(AdController.GetInstance().rewardAd.AdvPlaIsRead());
+        Assert.True(AdController.GetInstance().rewardAd.AdvPlaIsReady());
     }
 
     [Fact]
@@ -103,7 +103,7 @@ public class AdTests : SceneTest
         Assert.Equal(729, config.parentProperty.height);
         Assert.Equal(1191, config.parentProperty.y);
         Assert.Equal(1005, config.dislikeButtonProperty.x);
-        Assert.True(AdController.GetInstance().flowAd.AdvPlaIsRead());
+        Assert.True(AdController.GetInstance().flowAd.AdvPlaIsReady());
 
         AdController.GetInstance().ShowFlowAd(100);
         manager.HideFlowAd();
